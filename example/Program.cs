@@ -47,9 +47,8 @@ namespace Example
 				if (next < ratings.Length)
 				{
 					API.GameEvents.OnGameStart.Execute();
-					API.GameEvents.OnGameEnd.Execute();
-					// The game's new rating is read after the game has ended.
 					API.Core.Game.BattlegroundsRatingInfo.Rating = ratings[next++];
+					API.GameEvents.OnGameEnd.Execute();
 				}
 				else
 				{

@@ -176,7 +176,12 @@ namespace HDT.Plugins.Battlegrounds
 				double fontSize = PluginSettings.RatingFontSize / 100 * height;
 
 				int rating = API.Core.Game.BattlegroundsRatingInfo.Rating;
-				Calculate(rating);
+				// A rating that OnGameEnd has just recorded keeps the trend shown there: compared
+				// with itself, it would clear the arrow.
+				if (ratingHistory.Count == 0 || rating != ratingHistory[ratingHistory.Count - 1])
+				{
+					Calculate(rating);
+				}
 
 				if (ratingView.Margin.Left != left || ratingView.Margin.Top != top)
 				{
