@@ -175,10 +175,12 @@ namespace HDT.Plugins.Battlegrounds
 				// Change the overlay size
 				double fontSize = PluginSettings.RatingFontSize / 100 * height;
 
-				int rating = API.Core.Game.BattlegroundsRatingInfo.Rating;
+				int rating = API.Core.Game.BattlegroundsRatingInfo?.Rating ?? 0;
 				// A rating that OnGameEnd has just recorded keeps the trend shown there: compared
-				// with itself, it would clear the arrow.
-				if (ratingHistory.Count == 0 || rating != ratingHistory[ratingHistory.Count - 1])
+				// with itself, it would clear the arrow. Until the host has read the rating, the
+				// view shows 0 and nothing is calculated.
+				if (API.Core.Game.BattlegroundsRatingInfo != null &&
+					(ratingHistory.Count == 0 || rating != ratingHistory[ratingHistory.Count - 1]))
 				{
 					Calculate(rating);
 				}
