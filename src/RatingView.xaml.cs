@@ -43,7 +43,7 @@ namespace HDT.Plugins.Battlegrounds
 		/// <summary>
 		/// Starts at int.MaxValue so the first real rating always becomes the lowest.
 		/// </summary>
-		public int lowestRating = 2147483647;
+		public int lowestRating = int.MaxValue;
 		public int highestRating = 0;
 		public int gameVolume = 0;
 		public int previousVolume = 0;
