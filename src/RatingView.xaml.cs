@@ -234,38 +234,38 @@ namespace HDT.Plugins.Battlegrounds
 
 				// Index of the last recorded rating, -1 when the history is empty, in which case
 				// the trend shows "0".
-				int peak = ratingHistory.Count - 1;
-				if (peak < 0)
+				int lastIndex = ratingHistory.Count - 1;
+				if (lastIndex < 0)
 				{
 					trend.Text = "0";
 				}
 
-				if (peak >= 0)
+				if (lastIndex >= 0)
 				{
-					trend.Text = rating > ratingHistory[peak] ? TRENDS.UPWARD :
-						rating < ratingHistory[peak] ? TRENDS.DOWN : "";
+					trend.Text = rating > ratingHistory[lastIndex] ? TRENDS.UPWARD :
+						rating < ratingHistory[lastIndex] ? TRENDS.DOWN : "";
 				}
 				// One arrow grows to the second symbol only when the previous step moved the same
 				// way, and to the third only when two previous steps did, e.g. 4900, 5000, 5100
 				// then 5200 shows the third upward symbol.
-				if (peak >= 1 && trend.Text != "")
+				if (lastIndex >= 1 && trend.Text != "")
 				{
-					if (trend.Text == TRENDS.UPWARD && ratingHistory[peak] > ratingHistory[peak-1])
+					if (trend.Text == TRENDS.UPWARD && ratingHistory[lastIndex] > ratingHistory[lastIndex-1])
 					{
 						trend.Text = TRENDS.UPWARD2;
 					}
-					if (trend.Text == TRENDS.DOWN && ratingHistory[peak] < ratingHistory[peak - 1])
+					if (trend.Text == TRENDS.DOWN && ratingHistory[lastIndex] < ratingHistory[lastIndex - 1])
 					{
 						trend.Text = TRENDS.DOWN2;
 					}
 				}
-				if (peak >= 2 && trend.Text != "")
+				if (lastIndex >= 2 && trend.Text != "")
 				{
-					if (trend.Text == TRENDS.UPWARD2 && ratingHistory[peak - 1] > ratingHistory[peak - 2])
+					if (trend.Text == TRENDS.UPWARD2 && ratingHistory[lastIndex - 1] > ratingHistory[lastIndex - 2])
 					{
 						trend.Text = TRENDS.UPWARD3;
 					}
-					if (trend.Text == TRENDS.DOWN2 && ratingHistory[peak - 1] < ratingHistory[peak - 2])
+					if (trend.Text == TRENDS.DOWN2 && ratingHistory[lastIndex - 1] < ratingHistory[lastIndex - 2])
 					{
 						trend.Text = TRENDS.DOWN3;
 					}
